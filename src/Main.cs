@@ -145,6 +145,6 @@ public class Main : MonoBehaviour
 
     public void CallAdFullScreen()
     {
-
+        UnityEngine.Advertisements.Advertisement.Show();
     }
 }
