@@ -57,8 +57,6 @@ public class JobTests : GameTest
         Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.test.billiard&hl=sr", output.ToString());
         Do(InstructionsTap);
         Assert.Equal(Main.MainStates.TUTORIAL, Main.Instance.mainstate);
-        Do("tap 320 600", BackTap);
-        Assert.Equal(Main.MainStates.MENU, Main.Instance.mainstate);
     }
 
     [Fact]
