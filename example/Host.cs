@@ -11,8 +11,7 @@ using Object = UnityEngine.Object;
 public static class Host
 {
     // The values the scenes hold, chosen once.
-    public const float FrameTime = 0.02f;
-    const float BannerTime = 2, CheckTime = 30, Torque = 5, PickupSpeed = 4, SpeedRoll = 0.5f;
+    const float FrameTime = 0.02f, BannerTime = 2, CheckTime = 30, Torque = 5, PickupSpeed = 4, SpeedRoll = 0.5f;
     static readonly Vector3 CarSize = new Vector3(2, 1, 4), PickupSize = new Vector3(1, 1, 1);
     static readonly CallArray[] Patterns =
     {

@@ -29,7 +29,7 @@ namespace UnityEngine
     /// <summary>A box of this size around the object's position; overlaps call OnTriggerEnter.</summary>
     public class Collider : Component
     {
-        public Vector3 size = new Vector3(1, 1, 1);
+        public Vector3 size;
     }
 
     public class CharacterController : Component

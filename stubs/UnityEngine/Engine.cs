@@ -104,7 +104,6 @@ namespace UnityEngine
             get => parentTransform;
             set
             {
-                parentTransform?.children.Remove(this);
                 parentTransform = value;
                 value?.children.Add(this);
             }
