@@ -170,14 +170,15 @@ public class LevelManager : MonoBehaviour
                 }
                 else if(overClock == false && Player.Instance.CheckTime <= 3.0f)
                 {
-                    overClock = true;
-					
 					randomarray = Random.Range(0, callArray.Length);
-					// Fails if the chosen pattern has no pickup lanes, since Random.Range returns
-					// 0 for an empty range.
-					i = Random.Range(0, callArray[randomarray].addcall_position.Length);
-					
-					CallClockOn(new Vector3(callArray[randomarray].addcall_position[i], 0, 13));
+					// A pattern with no pickup lanes spawns no clock; another is drawn on the next frame.
+					if (callArray[randomarray].addcall_position.Length > 0)
+					{
+						overClock = true;
+						i = Random.Range(0, callArray[randomarray].addcall_position.Length);
+						
+						CallClockOn(new Vector3(callArray[randomarray].addcall_position[i], 0, 13));
+					}
                 }
                 else if (Player.Instance.CheckTime > 3.0f)
                 {

@@ -101,11 +101,11 @@ public class Player : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Called every frame in play and restarts the clip each time it is called.
+	/// Called every frame in play; starts the clip only when it is not already playing.
 	/// </summary>
 	public void PlayCarSound()
 	{
-		if(Preferences.Instance.fxEnabled == true)
+		if(Preferences.Instance.fxEnabled == true && !motor_sound.isPlaying)
 		{
 			motor_sound.Play();
 		}

@@ -163,6 +163,18 @@ public class JobTests : GameTest
         Player.CheckTime = 3.5f;
         Do("wait 0.6");
         Assert.Equal(new[] { "Clock", "Clock" }, Pickups);
+
+        // A pattern with no pickup lanes gives no clock and no error; the next frame draws again.
+        LevelManager level = LevelManager.Instance;
+        CallArray[] patterns = level.callArray;
+        level.callArray = new[] { new CallArray { enemy_position = new float[0], addcall_position = new float[0] } };
+        Player.CheckTime = 3.1f;
+        Do("wait 0.2");
+        Assert.Empty(errors.ToString());
+        Assert.Equal(2, Pickups.Length);
+        level.callArray = patterns;
+        Do("wait 0.02");
+        Assert.Equal(new[] { "Clock", "Clock", "Clock" }, Pickups);
     }
 
     [Fact]
