@@ -71,8 +71,8 @@ public class GUIManager : MonoBehaviour
         float phone_actual_width = 640;
         float phone_actual_height = 960;
 
-        float gui_request_px_x = 390;
-        float gui_request_py_x = 510;
+        float gui_request_px_start = 390;
+        float gui_request_py_start = 510;
 
         float gui_request_py_s = 330;
 
@@ -82,8 +82,8 @@ public class GUIManager : MonoBehaviour
         float gui_request_height = 150;
 
         GUI_MainMenu_Start = new Rect(
-            Screen.width * (gui_request_px_x / phone_actual_width), 
-            Screen.height * (gui_request_py_x / phone_actual_height), 
+            Screen.width * (gui_request_px_start / phone_actual_width), 
+            Screen.height * (gui_request_py_start / phone_actual_height), 
             Screen.width * (gui_request_width / phone_actual_width), 
             Screen.height * (gui_request_height / phone_actual_height));
 
@@ -148,22 +148,22 @@ public class GUIManager : MonoBehaviour
         
 
         float gui_request_px_settings = 150;
-        float gui_request_py_settings_instr = 430;
+        float gui_request_py_settings_rate = 430;
 
-        float gui_request_width_instr = 340;
-        float gui_request_height_instr = 70;
+        float gui_request_width_rate = 340;
+        float gui_request_height_rate = 70;
 
         GUI_Settings_Rate = new Rect(
             Screen.width * (gui_request_px_settings / phone_actual_width), 
-            Screen.height * (gui_request_py_settings_instr / phone_actual_height), 
-            Screen.width * (gui_request_width_instr / phone_actual_width), 
-            Screen.height * (gui_request_height_instr / phone_actual_height));
+            Screen.height * (gui_request_py_settings_rate / phone_actual_height), 
+            Screen.width * (gui_request_width_rate / phone_actual_width), 
+            Screen.height * (gui_request_height_rate / phone_actual_height));
 
-        float gui_request_py_settings_loja = 325;
+        float gui_request_py_settings_instruc = 325;
 
         GUI_Settings_Instruc = new Rect(
             GUI_Settings_Rate.x,
-            Screen.height * (gui_request_py_settings_loja / phone_actual_height), 
+            Screen.height * (gui_request_py_settings_instruc / phone_actual_height), 
             GUI_Settings_Rate.width, 
             GUI_Settings_Rate.height);
 
@@ -177,13 +177,13 @@ public class GUIManager : MonoBehaviour
 
         // Coin and clock icons are sized from screen height only, so they stay square on any
         // aspect ratio.
-        float GUI_COIN_sects = 0.125f;
+        float gui_icon_size = 0.125f;
 
         GUI_Coin.pixelInset = new Rect(
             Screen.width * 0.01f,
             Screen.height - Screen.height * 0.2f,
-            Screen.height * GUI_COIN_sects,
-            Screen.height * GUI_COIN_sects);
+            Screen.height * gui_icon_size,
+            Screen.height * gui_icon_size);
 
         // Label sits just right of the coin icon, vertically centred on it, so it must follow the
         // icon's inset.
@@ -192,14 +192,14 @@ public class GUIManager : MonoBehaviour
             GUI_Coin.pixelInset.y + GUI_Coin.pixelInset.height * 0.5f);
 
         // Same variable reused: the clock icon is 0.2 of screen height instead of 0.125.
-        GUI_COIN_sects = 0.2f;
+        gui_icon_size = 0.2f;
 
         // Adding 6% of the width pushes part of the clock icon past the right edge of the screen.
         GUI_Clock.pixelInset = new Rect(
-            Screen.width + Screen.width * 0.06f - Screen.height * GUI_COIN_sects,
+            Screen.width + Screen.width * 0.06f - Screen.height * gui_icon_size,
             Screen.height - Screen.height * 0.25f + Screen.height * 0.01f,
-            Screen.height * GUI_COIN_sects,
-            Screen.height * GUI_COIN_sects);
+            Screen.height * gui_icon_size,
+            Screen.height * gui_icon_size);
 
         // Places the time label inside the clock icon, about 38% across and halfway up.
         GUI_GXClock.pixelOffset = new Vector2(
