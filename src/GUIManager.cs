@@ -248,8 +248,6 @@ public class GUIManager : MonoBehaviour
         GUI_Settings_Tutorial.enabled = false;
         GUI_Coin.enabled = false;
         GUI_Clock.enabled = false;
-        GUI_Coin.enabled = false;
-        GUI_Clock.enabled = false;
         GUI_GXCoin.enabled = false;
         GUI_GXClock.enabled = false;
         GUI_MenuReturn.enabled = false;
